@@ -55,7 +55,7 @@ namespace TreeView_1_worker
                 string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
                 // Double quotes become single quotes and line breaks become escaped \n, because
                 // the text is pasted inside a double-quoted script string.
-                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", "\\n");
+                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", "\\n").Replace("\n", "\\n");
 
                 // Send the exception information to the javascript method         
                 HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight Application " + errorMsg + "\");");
