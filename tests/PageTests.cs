@@ -21,7 +21,6 @@ public class PageTests
 
     public PageTests()
     {
-        Plugin.Windows.Clear();
         Plugin.Start(new App());
         page = (MyProposition)Application.Current.RootVisual;
         employees = (ListEmployee)View(0).ItemsSource;
@@ -39,6 +38,10 @@ public class PageTests
 
     ListBox List(int n) => Plugin.All(page).OfType<ListBox>().ElementAt(n);
 
+    Chart Chart => (Chart)page.FindName("myChart");
+
+    CheckBox Box => (CheckBox)page.FindName("showHours");
+
     Color Swatch(int n) => ((SolidColorBrush)((Shape)List(0).Items[n]).Fill).Color;
 
     [Fact]
@@ -47,7 +50,7 @@ public class PageTests
         Assert.Equal(new[] { "John", "Ron", "Caroline", "Andrew", "Don", "Rene" }, employees.Select(e => e.Name));
         Assert.Equal(216, List(0).Items.Count);
         for (int v = 0; v < 4; v++) Assert.Equal(employees, View(v).Items);
-        Assert.Same(employees, ((DataPointSeries)((Chart)page.FindName("myChart")).Series[0]).ItemsSource);
+        Assert.Same(employees, ((DataPointSeries)Chart.Series[0]).ItemsSource);
         for (int i = 0; i < 6; i++) Assert.Equal(employees[i].TimeWorks, First<TreeViewItem>(1, i).Items);
     }
 
@@ -87,13 +90,13 @@ public class PageTests
         var times = Plugin.All(dialog).OfType<TimePicker>().ToArray();
         Assert.Equal("Ron", dialog.Title);
         Assert.Equal(DateTime.Today, date.SelectedDate.Value.Date);
-        Assert.Equal((9, 15, 17, 15), (times[0].Value.Value.Hour, times[0].Value.Value.Minute, times[1].Value.Value.Hour, times[1].Value.Value.Minute));
+        Assert.Equal("09:15 17:15", $"{times[0].Value:HH:mm} {times[1].Value:HH:mm}");
         date.SelectedDate = new DateTime(2027, 1, 4);
         times[0].Value = DateTime.Parse("8:30");
         times[1].Value = DateTime.Parse("18:00");
         Plugin.Click(Plugin.All(dialog).OfType<Button>().First());
         var added = ron.TimeWorks.Last();
-        Assert.Equal((new DateTime(2027, 1, 4), 8, 18), (added.DateWork, added.StartWork.Hour, added.EndWork.Hour));
+        Assert.Equal("2027-01-04 08:30 18:00", $"{added.DateWork:yyyy-MM-dd} {added.StartWork:HH:mm} {added.EndWork:HH:mm}");
         Assert.Equal((hours + 10).ToString(), Hours(0, 1));
         Plugin.Click(Menu(1, "Add work"));
         Plugin.Click(Plugin.All(Plugin.Windows.Single()).OfType<Button>().Last());
@@ -127,23 +130,20 @@ public class PageTests
     [Fact]
     public void ChartClickHidesThenRestoresTheData()
     {
-        var chart = (Chart)page.FindName("myChart");
-        Plugin.LeftButtonDown(chart);
-        Assert.Null(((DataPointSeries)chart.Series[0]).ItemsSource);
-        Plugin.LeftButtonDown(chart);
-        Assert.Same(employees, ((DataPointSeries)chart.Series[0]).ItemsSource);
+        Plugin.LeftButtonDown(Chart);
+        Assert.Null(((DataPointSeries)Chart.Series[0]).ItemsSource);
+        Plugin.LeftButtonDown(Chart);
+        Assert.Same(employees, ((DataPointSeries)Chart.Series[0]).ItemsSource);
     }
 
     [Fact]
     public void SeriesCheckBoxHidesTheSeriesAndDimsItselfAndItsLabels()
     {
-        var box = (CheckBox)page.FindName("showHours");
-        var series = ((Chart)page.FindName("myChart")).Series[0];
         var labels = Plugin.All(page).OfType<TextBlock>().Where(t => t.Text.StartsWith("Hours ")).ToArray();
-        Plugin.Click(box);
-        Assert.Equal((0, 0.25, 0.5, 0.5), (series.Opacity, box.Opacity, labels[0].Opacity, labels[1].Opacity));
-        Plugin.Click(box);
-        Assert.Equal((1, 1, 1, 0), (series.Opacity, box.Opacity, labels[0].Opacity, labels[1].Opacity));
+        Plugin.Click(Box);
+        Assert.Equal((0, 0.25, 0.5, 0.5), (Chart.Series[0].Opacity, Box.Opacity, labels[0].Opacity, labels[1].Opacity));
+        Plugin.Click(Box);
+        Assert.Equal((1, 1, 1, 0), (Chart.Series[0].Opacity, Box.Opacity, labels[0].Opacity, labels[1].Opacity));
     }
 
     [Fact]
@@ -167,19 +167,12 @@ public class PageTests
         var stderr = new StringWriter();
         var original = Console.Error;
         Console.SetError(stderr);
-        try
-        {
-            Plugin.LeftButtonDown(First<Rectangle>(0, 0));
-            Plugin.Select(List(0), 5);
-            Plugin.Select(List(0), -1);
-            var box = (CheckBox)page.FindName("showHours");
-            box.Click += (s, e) => throw new InvalidOperationException("a \"quoted\"\r\nline");
-            Plugin.Click(box);
-        }
-        finally
-        {
-            Console.SetError(original);
-        }
+        Plugin.LeftButtonDown(First<Rectangle>(0, 0));
+        Plugin.Select(List(0), 5);
+        Plugin.Select(List(0), -1);
+        Box.Click += (s, e) => throw new InvalidOperationException("a \"quoted\"\r\nline");
+        Plugin.Click(Box);
+        Console.SetError(original);
         var reports = stderr.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
         Assert.Equal(2, reports.Length);
         Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight Application Index was out of range", reports[0]);

@@ -1,6 +1,5 @@
-// Stand-in for the controls of Silverlight, its SDK and its Toolkit: content, items with one
-// container per item, selection, toggles, menus, the dialog and the chart. No templates or layout:
-// an ItemsControl here is also a ContentControl, so a tree node holds its header and its items.
+// Stand-in for the controls of Silverlight, its SDK and its Toolkit. No templates or layout; an
+// ItemsControl is also a ContentControl here, so a tree node holds its header and its items.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -70,7 +69,6 @@ namespace System.Windows.Controls
         internal override string Display => Text;
     }
 
-    /// <summary>Makes and drops the owner's containers as items come and go.</summary>
     public class ItemCollection : Collection<object>
     {
         readonly ItemsControl owner;
@@ -123,7 +121,6 @@ namespace System.Windows.Controls
         public ItemContainerGenerator ItemContainerGenerator { get; }
         public DataTemplate ItemTemplate { get => Get<DataTemplate>(); set => Set(value); }
 
-        /// <summary>Items follow the source as it changes.</summary>
         public IEnumerable ItemsSource
         {
             get => Get<IEnumerable>();

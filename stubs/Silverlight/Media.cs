@@ -1,5 +1,4 @@
-// Stand-in for Silverlight's colours, brushes, shapes, mouse input, converters and the browser page.
-// Nothing is drawn: a brush only holds its colour.
+// Stand-in for Silverlight's colours, shapes, mouse input, converters and browser page. Nothing is drawn.
 using System.Globalization;
 
 namespace System.Windows.Media
@@ -118,7 +117,6 @@ namespace System.Windows.Browser
 
     public sealed class HtmlWindow
     {
-        /// <summary>No browser runs the script: it is written to standard error.</summary>
         public object Eval(string code)
         {
             Console.Error.WriteLine(code);

@@ -1,5 +1,5 @@
-// Stand-in for the Silverlight plug-in: starts an Application, carries a person's mouse inputs to
-// it as the plug-in does, holds the open dialogs, and prints an element tree as its screen.
+// Stand-in for the Silverlight plug-in: starts an Application, carries a person's inputs to it,
+// holds the open dialogs and prints an element tree as its screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +14,7 @@ namespace SilverlightHost
     {
         public static readonly List<ChildWindow> Windows = new List<ChildWindow>();
 
-        /// <summary>Raises Startup, then Loaded on the root visual from the page down.</summary>
+        /// <summary>Startup, then Loaded from the root visual down.</summary>
         public static void Start(Application app) => Run(() =>
         {
             app.OnStartup();
@@ -33,7 +33,7 @@ namespace SilverlightHost
 
         public static void RightButtonDown(FrameworkElement element) => Run(() => Press(element, true));
 
-        /// <summary>Raised on the element, then on each parent until one marks it handled.</summary>
+        /// <summary>On the element, then on each parent until one marks it handled.</summary>
         static void Press(FrameworkElement element, bool right)
         {
             var e = new MouseButtonEventArgs();
@@ -42,10 +42,10 @@ namespace SilverlightHost
 
         public static void Check(ToggleButton button) => Run(() => button.IsChecked = true);
 
-        /// <summary>Selects the item at index; -1 clears the selection.</summary>
+        /// <summary>-1 clears the selection.</summary>
         public static void Select(ListBox list, int index) => Run(() => list.SelectedItem = index < 0 ? null : list.Items[index]);
 
-        /// <summary>A handler's exception goes to UnhandledException; then the dispatcher's queue runs.</summary>
+        /// <summary>A handler's exception goes to UnhandledException; then the dispatcher runs.</summary>
         static void Run(Action input)
         {
             try
@@ -70,7 +70,6 @@ namespace SilverlightHost
 
         internal static object Value(object item, string path) => item.GetType().GetProperty(path).GetValue(item);
 
-        /// <summary>A value as text; an object as its simple properties.</summary>
         internal static string Show(object o) => o == null || o is string || o is ValueType ? o?.ToString()
             : string.Join(" ", o.GetType().GetProperties().Where(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string))
                 .Select(p => p.Name + "=" + p.GetValue(o)));

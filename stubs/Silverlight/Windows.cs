@@ -1,5 +1,5 @@
 // Stand-in for Silverlight's System.Windows core: property values with change notices, elements,
-// the Application, its events and its dispatcher. No rendering or layout.
+// the Application and its dispatcher.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -40,7 +40,6 @@ namespace System.Windows
 
     public class ResourceDictionary : Dictionary<object, object> { }
 
-    /// <summary>Nothing is laid out, so a margin keeps no lengths.</summary>
     public struct Thickness
     {
         public Thickness(double uniformLength) { }

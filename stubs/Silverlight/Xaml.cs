@@ -1,5 +1,4 @@
-// Stand-in for Silverlight's XAML reader and bindings: reads a view into objects, keeps templates
-// unread until each item needs one, and keeps {Binding} targets up to date.
+// Stand-in for Silverlight's XAML reader and bindings.
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
