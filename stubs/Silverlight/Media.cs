@@ -21,30 +21,20 @@ namespace System.Windows.Media
         public static Color Green => Color.FromArgb(255, 0, 128, 0);
     }
 
-    public class Brush : DependencyObject
-    {
-    }
+    public class Brush : DependencyObject { }
 
     public class SolidColorBrush : Brush
     {
-        public SolidColorBrush()
-        {
-        }
+        public SolidColorBrush() { }
 
-        public SolidColorBrush(Color color)
-        {
-            Color = color;
-        }
+        public SolidColorBrush(Color color) => Color = color;
 
         public Color Color { get => Get<Color>(); set => Set(value); }
     }
 
     public class FontFamily
     {
-        public FontFamily(string familyName)
-        {
-            Source = familyName;
-        }
+        public FontFamily(string familyName) => Source = familyName;
 
         public string Source { get; }
     }
@@ -68,9 +58,7 @@ namespace System.Windows.Shapes
         internal override string Display => (Fill as SolidColorBrush)?.Color.ToString();
     }
 
-    public class Rectangle : Shape
-    {
-    }
+    public class Rectangle : Shape { }
 }
 
 namespace System.Windows.Input
@@ -82,9 +70,7 @@ namespace System.Windows.Input
 
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);
 
-    public sealed class Cursor
-    {
-    }
+    public sealed class Cursor { }
 
     public static class Cursors
     {
