@@ -126,8 +126,9 @@ namespace System.Windows.Controls
             get => Get<IEnumerable>();
             set
             {
-                if (ItemsSource is INotifyCollectionChanged old) old.CollectionChanged -= Follow;
-                Set(value);
+                var old = ItemsSource as INotifyCollectionChanged;
+                if (!Set(value)) return;
+                if (old != null) old.CollectionChanged -= Follow;
                 if (value is INotifyCollectionChanged source) source.CollectionChanged += Follow;
                 Follow(null, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
