@@ -74,7 +74,7 @@ namespace TreeView_1_worker
         {          
             TreeView tv = sender as TreeView;
             tv.SelectedItemChanged -= new RoutedPropertyChangedEventHandler<object>(v_SelectedItemChanged);
-            tv.MouseRightButtonDown += (senderMRBU, argMBRD) => argMBRD.Handled = false;
+            tv.MouseRightButtonDown -= new MouseButtonEventHandler(navigateTreeView_MouseRightButtonDown);
         }
                
         private void navigateTreeView_Loaded(object sender, RoutedEventArgs e)
@@ -85,7 +85,7 @@ namespace TreeView_1_worker
             tv.Opacity = 0;
             tv.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(v_SelectedItemChanged);
             // Marks right clicks handled, which keeps the default menu from opening over the tree.
-            tv.MouseRightButtonDown += (senderMRBU, argMBRD) => argMBRD.Handled = true;
+            tv.MouseRightButtonDown += new MouseButtonEventHandler(navigateTreeView_MouseRightButtonDown);
 
             IEnumerable<object> listItems = tv.Items;
             if (null != listItems)
@@ -111,6 +111,11 @@ namespace TreeView_1_worker
                 }
             }
             tv.Opacity = 1;
+        }
+
+        private void navigateTreeView_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            e.Handled = true;
         }
 
         /// <summary>

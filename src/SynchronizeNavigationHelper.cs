@@ -7,15 +7,14 @@ namespace TreeView_1_worker
     public static class SynchronizeNavigationHelper
     {
         /// <summary>
-        /// Climbs the visual tree recursively; if no Window ancestor exists, the call ends up
-        /// asking for the parent of null.
+        /// Climbs the visual tree recursively; null if no Window ancestor exists.
         /// </summary>
         static Window GetTopWindow(DependencyObject windowChild)
         {
             DependencyObject parent = VisualTreeHelper.GetParent(windowChild);
 
             Window top = parent as Window;
-            if (null == top)
+            if (null == top && null != parent)
             {
                 top = GetTopWindow(parent);
             }
@@ -23,14 +22,14 @@ namespace TreeView_1_worker
         }
 
         /// <summary>
-        /// Returns the nearest TreeView ancestor, not the outermost one.
+        /// Returns the nearest TreeView ancestor, not the outermost one; null if there is none.
         /// </summary>
         public static TreeView GetTopTreeView(DependencyObject windowChild)
         {
             DependencyObject parent = VisualTreeHelper.GetParent(windowChild);
 
             TreeView top = parent as TreeView;
-            if (null == top)
+            if (null == top && null != parent)
             {
                 top = GetTopTreeView(parent);
             }
