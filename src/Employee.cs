@@ -25,10 +25,10 @@ namespace TreeView_1_worker
             // Seeds between 3 and 18 sessions, because Random.Next excludes its upper bound of 19;
             // each session falls on a later day starting tomorrow.
             Random r = new Random();
-            int ra = r.Next(3, 19);
-            for (int i = 1; i <= ra; i++)
+            int sessionCount = r.Next(3, 19);
+            for (int i = 1; i <= sessionCount; i++)
             {
-                tw = new TimeWork() as TimeWork;
+                tw = new TimeWork();
                 tw.DateWork = DateTime.Now.AddDays(i);
                 tw.StartWork = DateTime.Parse("9:15");
                 tw.EndWork = DateTime.Parse("5 PM");
