@@ -56,12 +56,12 @@ namespace TreeView_1_worker
         {
             // Steps 0, 50, 100, 150, 200, 250 on each channel give 6 × 6 × 6 = 216 swatches; 255
             // itself is never reached.
-            int r = 50;
-            for (int i = 0; i < 255; i += r)
+            int step = 50;
+            for (int i = 0; i < 255; i += step)
             {
-                for (int j = 0; j < 255; j += r)
+                for (int j = 0; j < 255; j += step)
                 {
-                    for (int k = 0; k < 255; k += r)
+                    for (int k = 0; k < 255; k += step)
                     {
                         setColor.Items.Add(new Rectangle() { Width = 20, Height = 20, Margin = new Thickness(5), Stroke = new SolidColorBrush(Colors.Black), StrokeThickness = 1, Fill = new SolidColorBrush(Color.FromArgb(255, (byte)i, (byte)j, (byte)k)) });
                     }
@@ -167,8 +167,6 @@ namespace TreeView_1_worker
         private void MenuItem_AddSubNode(object sender, RoutedEventArgs e)
         {
             Employee contextEmployee = (Employee)((FrameworkElement)sender).DataContext;
-            bool? resultDialog = false;
-
 
             twEmployee_ChildWindow = new TimeWorkEmployeeChildWindow();
 
@@ -180,8 +178,7 @@ namespace TreeView_1_worker
             // leaves the list unchanged.
             twEmployee_ChildWindow.Closed += (s, arg) =>
             {
-                resultDialog = twEmployee_ChildWindow.DialogResult;
-                if ((bool)resultDialog)
+                if ((bool)twEmployee_ChildWindow.DialogResult)
                 {
                     contextEmployee.TimeWorks.Add(newTimeWork);
                 }
@@ -201,7 +198,7 @@ namespace TreeView_1_worker
         {
             fe = sender as FrameworkElement;
 
-            fe.Tag = ((FrameworkElement)sender).DataContext;
+            fe.Tag = fe.DataContext;
             setColor.SelectionChanged += new SelectionChangedEventHandler(setColor_SelectionChanged);
 
             // A right click anywhere on the page ends color-pick mode and detaches both handlers
@@ -242,7 +239,7 @@ namespace TreeView_1_worker
         private void setColor_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Only the first newly selected swatch is used; its Fill must be a SolidColorBrush.
-            Shape select = (Shape)e.AddedItems[(Int32)0];
+            Shape select = (Shape)e.AddedItems[0];
 
             SolidColorBrush sl = select.Fill as SolidColorBrush;
             (fe.Tag as Employee).Color = sl.Color;
@@ -278,23 +275,23 @@ namespace TreeView_1_worker
             CheckBox chk = sender as CheckBox;
 
             // Matches a series by comparing its title text with the check box's Tag.
-            var tw = from p in myChart.Series.Cast<Series>()
-                     where p.Title.ToString() == chk.Tag.ToString()
-                     select p;
+            var matches = from p in myChart.Series.Cast<Series>()
+                          where p.Title.ToString() == chk.Tag.ToString()
+                          select p;
 
-            Series tmp = tw.FirstOrDefault<Series>();
+            Series series = matches.FirstOrDefault();
 
             if ((bool)chk.IsChecked)
             {
                 chk.Opacity = 1;
-                tmp.Opacity = 1;
+                series.Opacity = 1;
             }
             else
             {
                 chk.Opacity = 0.25;
                 // A cleared box makes its series invisible but leaves it in place, and the box
                 // dims to 0.25.
-                tmp.Opacity = 0;
+                series.Opacity = 0;
             }   
         }
 
