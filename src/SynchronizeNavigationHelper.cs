@@ -24,9 +24,9 @@ namespace TreeView_1_worker
         /// <summary>
         /// Returns the nearest TreeView ancestor, not the outermost one; null if there is none.
         /// </summary>
-        public static TreeView GetTopTreeView(DependencyObject windowChild)
+        public static TreeView GetTopTreeView(DependencyObject treeViewChild)
         {
-            DependencyObject parent = VisualTreeHelper.GetParent(windowChild);
+            DependencyObject parent = VisualTreeHelper.GetParent(treeViewChild);
 
             TreeView top = parent as TreeView;
             if (null == top && null != parent)
